@@ -15,7 +15,7 @@ public class fileStream : MonoBehaviour
     {
         
         path = Environment.CurrentDirectory;
-        System.Diagnostics.Process.Start(System.Environment.CurrentDirectory + "\\console.exe");
+        System.Diagnostics.Process.Start(System.Environment.CurrentDirectory + "//console.exe");
 
     }
     
