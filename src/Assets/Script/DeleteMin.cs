@@ -75,7 +75,7 @@ public class DeleteMin : MonoBehaviour
     void RestartMin()
     {
         GameObject minNode=null;
-        int minElem = 10000;
+        int minElem = int.MaxValue;
         for (int i = 0; i < AllNodes.transform.childCount; i++) 
         {
             if (Convert.ToInt32(AllNodes.transform.GetChild(i).GetComponentInChildren<Text>().text) < minElem)
