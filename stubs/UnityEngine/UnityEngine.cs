@@ -395,7 +395,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Scene()
         {
-            return roots.ToList().SelectMany(t => Tree(t.gameObject)).Where(g => !g.destroyed);
+            return roots.ToList().SelectMany(t => Tree(t.gameObject));
         }
 
         static IEnumerable<GameObject> Tree(GameObject g)
