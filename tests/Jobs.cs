@@ -77,6 +77,7 @@ public class Jobs
         Add("20000 30000");
         Press("deletemin");
         Assert.Equal("30000 (0, 0)\nmin: 30000", scene.Show());
+        Assert.True(scene.MinNumTxt.GetComponent<ChangeMinElem>().IsMinNums("25000"));
         Press("deletemin");
         Assert.Equal("", Press("deletemin"));
         Assert.Equal("min: hidden", scene.Show());

@@ -92,6 +92,7 @@ public class DeleteMin : MonoBehaviour
             }
         }
         MinNumTxt.GetComponent<ChangeMinElem>().minElem = minNode;
+        MinNumTxt.GetComponent<ChangeMinElem>().minNum = minElem;
     }
 
     void Consolidate()
