@@ -220,10 +220,10 @@ public class DeleteMin : MonoBehaviour
     {
         
             StepRight = 87.75f;
-            StartCoroutine(Test());
+            StartCoroutine(LerpRootNodes());
     }
 
-    IEnumerator Test()
+    IEnumerator LerpRootNodes()
     {
         for (int i = 0; i < AllNodes.transform.childCount; i++)
         {
