@@ -130,7 +130,7 @@ public class DeleteMin : MonoBehaviour
                 {
                     currentNode.transform.SetParent(collection[degree].transform);
                     currentNode.transform.SetSiblingIndex(2);
-                    collection[degree].transform.SetSiblingIndex(0); ;
+                    collection[degree].transform.SetSiblingIndex(0);
                     RestartPositInChild(collection[degree]);
                 }
                 collection[degree] = null;
@@ -238,7 +238,6 @@ public class DeleteMin : MonoBehaviour
                 }
                 else
                 {
-                    int Deg = GetDegree(AllNodes.transform.GetChild(i - 1).gameObject);
                     Vector2 p = new Vector2(AllNodes.transform.GetChild(i - 1).transform.localPosition.x + StepRight, 0);
                     StartCoroutine(LerpPosition(p, SpeedAnim, AllNodes.transform.GetChild(i).gameObject));
                 }
